@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class Sequence : MonoBehaviour
+{
+	public int length;
+
+	public float offset;
+
+	public GameObject start;
+
+	public GameObject end;
+
+	public static float dp;
+
+	public GameObject cam;
+
+	private void Start()
+	{
+	}
+
+	private void Update()
+	{
+	}
+}
