@@ -6,6 +6,10 @@ public class Sequence : MonoBehaviour
 
 	public float offset;
 
+	public float pausepos;
+
+	public float rigRev;
+
 	public GameObject start;
 
 	public GameObject end;

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 /// Player character. It tracks ground and platform contact and picks up power-ups. It dies when it
 /// falls 1.1 units behind the checkpoint or more than 6 units below the camera.
 /// </summary>
-public class runner : MonoBehaviour {
+public partial class runner : MonoBehaviour {
     public game manager;
     public GameObject checkpoint;
     public float fallFail;
@@ -30,6 +30,26 @@ public class runner : MonoBehaviour {
     public GameObject deadPart;
     // Use this for initialization
 	void Start () {
+		this.state = 0;
+		this.jumpCnt = 0f;
+		this.death = false;
+		this.counter = 0f;
+		this.onPlat = false;
+		this.cp1 = GameObject.Find("Main Camera").transform.position.y;
+		this.cp2 = this.cp1;
+		this.jumping = false;
+		this.woosher = 1f;
+		this.startZoom = GameObject.Find("Main Camera").GetComponent<Camera>().orthographicSize;
+		this.bubble = this.woosh;
+		this.onGround = false;
+		this.vol = base.GetComponent<AudioSource>().volume;
+		this.coincounter = 0;
+		base.GetComponent<AudioSource>().volume = 0f;
+		this.xx = this.parts.GetComponent<ParticleSystemRenderer>().trailMaterial;
+		Time.timeScale = 1.2f;
+		GameObject.Find("Main Camera").GetComponent<game>().runner = base.gameObject;
+		GameObject.Find("Canvas1").GetComponent<uicontrol>().extra = 0f;
+
         // Reparent first, then set the scale. The 0.8 is then local to Background, because
         // SetParent keeps the world scale by default.
         transform.SetParent(GameObject.Find("Background").transform);
@@ -47,6 +67,61 @@ public class runner : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+		if (this.jumping)
+		{
+			this.jumpCnt += Time.deltaTime;
+			if (this.jumpCnt > this.jumpTime)
+			{
+				this.jumping = false;
+				this.jumpCnt = 0f;
+			}
+		}
+		this.parts.GetComponent<ParticleSystemRenderer>().material.color = new Color(0f, 0f, 0f, 0f);
+		this.parts.GetComponent<ParticleSystemRenderer>().trailMaterial = base.GetComponent<SpriteRenderer>().material;
+		if (this.powerup)
+		{
+			this.parts.GetComponent<ParticleSystemRenderer>().trailMaterial = this.xx;
+			if (GameObject.Find("Main Camera").GetComponent<game>().gey)
+			{
+				this.parts.GetComponent<ParticleSystemRenderer>().trailMaterial.color = GameObject.Find("Main Camera").GetComponent<game>().imGey2;
+			}
+			else
+			{
+				this.parts.GetComponent<ParticleSystemRenderer>().trailMaterial.color = GameObject.Find("Main Camera").GetComponent<game>().imGey;
+			}
+		}
+		if (base.GetComponent<AudioSource>().volume < this.vol)
+		{
+			base.GetComponent<AudioSource>().volume += Time.deltaTime / 5f;
+		}
+		if (this.woosher > 0f)
+		{
+			this.cameraSpeed = Mathf.Abs(this.cp2 - this.cp1) * Time.deltaTime * this.wooshCoeficient + this.wooshGood * this.woosher;
+			this.bubble.GetComponent<AudioSource>().volume = 0f;
+			this.woosh.GetComponent<AudioSource>().volume = this.cameraSpeed;
+			this.cp2 = this.cp1;
+			this.cp1 = GameObject.Find("Main Camera").transform.position.y;
+		}
+		else
+		{
+			this.cameraSpeed = Mathf.Abs(this.cp2 - this.cp1) * Time.deltaTime * this.bubbleCo + this.bubbleG;
+			this.woosh.GetComponent<AudioSource>().volume = 0f;
+			this.bubble.GetComponent<AudioSource>().volume = this.cameraSpeed;
+			this.cp2 = this.cp1;
+			this.cp1 = GameObject.Find("Main Camera").transform.position.y;
+		}
+		if (this.death)
+		{
+			base.GetComponent<Animator>().SetInteger("state", 2);
+			this.counter += Time.deltaTime;
+			base.GetComponent<AudioSource>().loop = false;
+			GameObject.Find("Main Camera").GetComponent<game>().fadeout = true;
+			GameObject.Find("Main Camera").GetComponent<game>().target = null;
+			ParticleSystem.MainModule main = this.parts.GetComponent<ParticleSystem>().main;
+			main.startColor = new Color(0f, 0f, 0f, 0f);
+			GameObject.Find("Main Camera").GetComponent<game>().powerDown();
+		}
+
         // The checkpoint's height follows the current sequence's pause height every frame. Its x
         // only changes when the runner touches a "checkp" trigger.
         checkpoint.transform.position = new Vector3(checkpoint.transform.position.x, manager.init.transform.position.y + manager.init.GetComponent<Sequence>().pausepos, 0);
@@ -90,6 +165,7 @@ public class runner : MonoBehaviour {
         if (col.gameObject.tag=="checkp")
         {
             checkpoint.transform.position = new Vector3(transform.position.x, checkpoint.transform.position.y, checkpoint.transform.position.z);
+            checkpoint.GetComponent<checkpoint>().savedDist = manager.distance;
             // At each checkpoint, "lvl" objects more than 60 units behind the runner are removed.
             manager.despawnPoint = transform.position.x - 60f;
 
@@ -126,7 +202,7 @@ public class runner : MonoBehaviour {
             GameObject gt = Instantiate(slowtimelabel) as GameObject;
             gt.transform.SetParent(GameObject.Find("Canvas1").transform);
             gt.transform.localScale = new Vector3(1f, 1f, 1f);
-            gt.name = "slowtime" + me;
+            gt.name = "slow_text_container" + me;
             ((RectTransform)GameObject.Find("slow_text_container" + me).transform).TransformPoint(new Vector3(((RectTransform)GameObject.Find("slow_text_container" + me).transform).position.x, Screen.height / 2, 0f));
 
             GameObject text = Instantiate(Resources.Load("SlowTimeNumLabel")) as GameObject;
@@ -207,6 +283,24 @@ public class runner : MonoBehaviour {
     /// parent the runner so it rides along, and they block flipping until it leaves.
     /// </summary>
     void OnCollisionEnter2D(Collision2D col) {
+		Collision2D coll = col;
+		if (!this.death)
+		{
+			if (coll.gameObject.layer.Equals(8))
+			{
+				this.onPlat = true;
+			}
+			this.onGround = true;
+			base.GetComponent<Animator>().SetInteger("state", this.state);
+			this.canFlip = true;
+			if (coll.gameObject.layer.Equals(8))
+			{
+				this.canFlip = false;
+			}
+			base.GetComponent<AudioSource>().loop = true;
+			Time.timeScale = PlayerPrefs.GetFloat("ts");
+		}
+
         Collider2D c = col.collider; 
         if (col.gameObject.tag == "Player") { 
             onGround = true;
@@ -259,6 +353,19 @@ public class runner : MonoBehaviour {
     /// platform unparents the runner and re-enables flipping.
     /// </summary>
     public void OnCollisionExit2D (Collision2D col) { 
+		Collision2D coll = col;
+		if (!this.death)
+		{
+			if (coll.gameObject.layer.Equals(8))
+			{
+				this.onPlat = false;
+			}
+			this.onGround = false;
+			base.GetComponent<Animator>().SetInteger("state", 1);
+			this.canFlip = false;
+			base.GetComponent<AudioSource>().loop = false;
+		}
+
         if (jumping == false && col.gameObject.tag=="Player") {
             onGround = false;
         }
