@@ -53,6 +53,16 @@ namespace UnityEngine
             return (T)(Object)copy;
         }
 
+        public static T[] FindObjectsOfType<T>() where T : Component
+        {
+            var found = new List<T>();
+            foreach (var g in EngineStandIn.objects)
+                if (!g.destroyed && g.activeInHierarchy)
+                    foreach (var c in g.components)
+                        if (c is T t) found.Add(t);
+            return found.ToArray();
+        }
+
         public static void Destroy(Object obj) => EngineStandIn.pendingDestroys.Add(obj);
 
         public static void DontDestroyOnLoad(Object target)
