@@ -73,7 +73,7 @@ public static class Scenes
     {
         var music = Make("music");
         Add<AudioSource>(music);
-        Add<musicControler>(music).bpm = 120;
+        Add<musicControler>(music).bpm = 40;
         Add<ddol>(music);
     }
 

@@ -1,0 +1,43 @@
+using System.Linq;
+using GameAnalyticsSDK.Wrapper;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the example's scenes from a clean state, as the example does.</summary>
+static class Play
+{
+    public static void Load(int scene)
+    {
+        EngineStandIn.Reset();
+        PlayerPrefs.DeleteAll();
+        GA_Wrapper.Events.Clear();
+        Random.InitState(3);
+        Scenes.Register();
+        EngineStandIn.Load(scene);
+    }
+
+    /// <summary>The game scene at a level, past the frames that start it; "tut" 1 keeps the tutorial off.</summary>
+    public static void Game1(int level = 1, int lives = 25)
+    {
+        Load(Scenes.Menu);
+        PlayerPrefs.SetInt("level", level);
+        PlayerPrefs.SetInt("lives", lives);
+        PlayerPrefs.SetInt("tut", 1);
+        EngineStandIn.Load(Scenes.Game);
+        EngineStandIn.Frames(2);
+    }
+
+    public static game Game => GameObject.Find("Main Camera").GetComponent<game>();
+
+    public static runner Runner => Game.runner.GetComponent<runner>();
+
+    /// <summary>The first active object of that name whose collider is on.</summary>
+    public static GameObject Named(string name)
+        => Object.FindObjectsOfType<Collider2D>().First(c => c.enabled && c.gameObject.name == name).gameObject;
+
+    public static void Ground() => EngineStandIn.Hit(Game.runner, Named("floor(Clone)"));
+
+    public static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
+}
