@@ -14,6 +14,8 @@ public static class Program
 
     public static void Main()
     {
+        // A fixed seed, so that a play given twice runs the same.
+        UnityEngine.Random.InitState(3);
         Scenes.Register();
         EngineStandIn.UrlOpened = url => Console.WriteLine("open " + url);
         EngineStandIn.Load(Scenes.Menu);
