@@ -98,7 +98,7 @@ public static class Program
         var g = cam.GetComponent<game>();
         if (g != null)
             Console.WriteLine("  distance " + g.distance.ToString("0.00", CultureInfo.InvariantCulture) + ", side " + (g.up ? "up" : "down")
-                + ", runner at " + (g.runner == null ? "-" : g.runner.transform.position.ToString())
+                + ", runner at " + (g.runner == null ? "-" : g.runner.transform.position + " moving " + g.runner.GetComponent<Rigidbody2D>().velocity)
                 + ", time scale " + Time.timeScale.ToString("0.00", CultureInfo.InvariantCulture));
         Console.WriteLine("  background " + cam.GetComponent<Camera>().backgroundColor);
     }

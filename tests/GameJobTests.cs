@@ -98,11 +98,7 @@ public class GameJobTests
     [Fact]
     public void TestCoinLandsAtTheRunnerInTheSelectedPiece()
     {
-        Play.Load(Scenes.Menu);
-        EngineStandIn.Load(Scenes.Game);
-        Play.Game.test = true;
-        Play.Game.testSelection = 1;
-        EngineStandIn.Frame();
+        Play.Game1(piece: 1);
         EngineStandIn.Press("p");
         EngineStandIn.Frame();
         var c = GameObject.Find("goldcoin(Clone)");
