@@ -132,7 +132,9 @@ public class GameJobTests
         EngineStandIn.Trigger(Play.Game.runner, pickup);
         Assert.Equal(PlayerPrefs.GetFloat("ts") + 0.2f, Time.timeScale, 3);
         Assert.NotNull(Object.FindObjectsOfType<TextMesh>().Single(t => t.name.StartsWith("slowtimenum")));
-        EngineStandIn.Frames(90);
+        EngineStandIn.Frames(8);
+        Assert.Equal(2, Play.Game.lcc);
+        EngineStandIn.Frames(82);
         Assert.True(pickup == null);
         Assert.InRange(Play.Game.transform.position.z, -12.1f, -11.9f);
         Assert.Equal(Color.Lerp(Color.clear, Play.Game.imGey, 0.96f).ToString(), GameObject.Find("grad").GetComponent<SpriteRenderer>().material.color.ToString());
