@@ -197,10 +197,10 @@ public static class Scenes
         g.ps = Make("ps");
 
         // The particle effects and sounds that coins copy, and the scene's own coin they copy from.
-        var spec = Make("spec", null, 0f, -200f);
+        var spec = Make("spec");
         Add<ParticleSystem>(spec);
         Add<ParticleSystemRenderer>(spec);
-        var norm = Make("norm", null, 0f, -200f);
+        var norm = Make("norm");
         Add<ParticleSystem>(norm);
         Add<ParticleSystemRenderer>(norm);
         Sprite(norm);
