@@ -205,4 +205,19 @@ public class RuleTests
         Play.Ground();
         Assert.Equal(0.925f, Time.timeScale, 3);
     }
+
+    [Fact]
+    public void LayersStopOnceDoneAndDeadButCloudsDriftOn()
+    {
+        Play.Game1();
+        var hill = GameObject.Find("hill").transform;
+        var far = GameObject.Find("far clouds").transform;
+        Play.Game.isDone = true;
+        EngineStandIn.Frame();
+        float hillX = hill.localPosition.x, farX = far.localPosition.x;
+        Play.Runner.death = true;
+        EngineStandIn.Frames(2);
+        Assert.Equal(hillX, hill.localPosition.x);
+        Assert.True(far.localPosition.x < farX);
+    }
 }
