@@ -323,7 +323,7 @@ public static class Scenes
         for (int y = 0; y < rows.Length; y++)
             for (int x = 0; x < rows[0].Length; x++)
             {
-                int k = Tiles.IndexOf(rows[rows.Length - 1 - y][x]);
+                int k = TileAt(rows, x, y);
                 map.SetPixel(x, y, k < 0 ? Color.clear : TileColors[k]);
             }
         var gen = Add<LevelGen>(piece);
@@ -332,23 +332,30 @@ public static class Scenes
         gen.difficulty = difficulty;
         gen.coins = coins;
         gen.colorMappings = mappings;
+        AddSequence(piece, rows);
+        return piece;
+    }
+
+    /// <summary>The tile index at (x, y) of a map given top row first, counting y from the bottom; -1 for none.</summary>
+    static int TileAt(string[] rows, int x, int y) => Tiles.IndexOf(rows[rows.Length - 1 - y][x]);
+
+    static Sequence AddSequence(GameObject piece, string[] rows)
+    {
         var seq = Add<Sequence>(piece);
         seq.length = rows[0].Length;
         seq.rigRev = 1f;
-        return piece;
+        return seq;
     }
 
     /// <summary>A piece laid out by hand, as the end and tutorial pieces are in the scene.</summary>
     static GameObject Piece(string name, Transform parent, GameObject[] tiles, params string[] rows)
     {
         var piece = Make(name, parent);
-        var seq = Add<Sequence>(piece);
-        seq.length = rows[0].Length;
-        seq.rigRev = 1f;
+        var seq = AddSequence(piece, rows);
         for (int y = 0; y < rows.Length; y++)
             for (int x = 0; x < rows[0].Length; x++)
             {
-                int k = Tiles.IndexOf(rows[rows.Length - 1 - y][x]);
+                int k = TileAt(rows, x, y);
                 if (k < 0) continue;
                 var tile = UnityEngine.Object.Instantiate(tiles[k], piece.transform);
                 tile.transform.localPosition = new Vector3(x * 0.4f, y * 0.4f, 0f);
