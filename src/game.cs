@@ -124,6 +124,8 @@ public class game : MonoBehaviour {
         else
         {
             PlayerPrefs.SetInt("tut", 0);
+            // tutorial.Start runs the tutorial at time scale 1, and a landing restores "ts".
+            PlayerPrefs.SetFloat("ts", 1f);
         }
 
         //GenLvLs

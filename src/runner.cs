@@ -67,6 +67,33 @@ public partial class runner : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+        // The checkpoint's height follows the current sequence's pause height every frame. Its x
+        // only changes when the runner touches a "checkp" trigger.
+        checkpoint.transform.position = new Vector3(checkpoint.transform.position.x, manager.init.transform.position.y + manager.init.GetComponent<Sequence>().pausepos, 0);
+        manager.checky = checkpoint.transform.position.y;
+        GetComponent<Animator>().SetInteger("state",state);
+        if (transform.position.x < checkpoint.transform.position.x - 1.1f && !death) {
+            killed = true;
+            dying();
+            // "crad" takes the float saved under the previous level number, e.g. level 5 reads key
+            // "4". The read must happen before "level" is reset to 0.
+            PlayerPrefs.SetFloat("crad", PlayerPrefs.GetFloat((PlayerPrefs.GetInt("level") - 1).ToString()));
+            PlayerPrefs.SetInt("level", 0);
+        }
+
+        //Falling death
+        
+
+        if (!death)
+        {
+            // A drop of more than 6 units below the camera counts as a fall. Destroy() guards with
+            // the death flag, so its work runs once.
+            if (transform.position.y - manager.transform.position.y < -6f)
+            {
+                Destroy();
+            }
+        }
+
 		if (this.jumping)
 		{
 			this.jumpCnt += Time.deltaTime;
@@ -121,33 +148,6 @@ public partial class runner : MonoBehaviour {
 			main.startColor = new Color(0f, 0f, 0f, 0f);
 			GameObject.Find("Main Camera").GetComponent<game>().powerDown();
 		}
-
-        // The checkpoint's height follows the current sequence's pause height every frame. Its x
-        // only changes when the runner touches a "checkp" trigger.
-        checkpoint.transform.position = new Vector3(checkpoint.transform.position.x, manager.init.transform.position.y + manager.init.GetComponent<Sequence>().pausepos, 0);
-        manager.checky = checkpoint.transform.position.y;
-        GetComponent<Animator>().SetInteger("state",state);
-        if (transform.position.x < checkpoint.transform.position.x - 1.1f && !death) {
-            killed = true;
-            dying();
-            // "crad" takes the float saved under the previous level number, e.g. level 5 reads key
-            // "4". The read must happen before "level" is reset to 0.
-            PlayerPrefs.SetFloat("crad", PlayerPrefs.GetFloat((PlayerPrefs.GetInt("level") - 1).ToString()));
-            PlayerPrefs.SetInt("level", 0);
-        }
-
-        //Falling death
-        
-
-        if (!death)
-        {
-            // A drop of more than 6 units below the camera counts as a fall. Destroy() guards with
-            // the death flag, so its work runs once.
-            if (transform.position.y - manager.transform.position.y < -6f)
-            {
-                Destroy();
-            }
-        }
     }
 
     void OnTriggerEnter2D (Collider2D col) {
@@ -344,7 +344,7 @@ public partial class runner : MonoBehaviour {
         transform.position = new Vector3(-100,0);
 
         manager.outOfLives();
-
+        death = true;
     }
 
     public IEnumerator jumper;

@@ -179,6 +179,7 @@ public class GameJobTests
         Assert.Equal(new Vector2(-1f, -1f).ToString(), old.GetComponent<Rigidbody2D>().velocity.ToString());
         EngineStandIn.Frames(60);
         Assert.InRange(old.GetComponent<SpriteRenderer>().material.color.a, 0.4f, 0.6f);
+        Assert.Equal(2, old.GetComponent<Animator>().GetInteger("state"));
         for (int i = 0; i < 70 && old != null; i++) EngineStandIn.Frame();
         Assert.True(old == null);
         var fresh = Play.Game.runner;
@@ -192,10 +193,14 @@ public class GameJobTests
     public void LavaShowsTheEndScreenAndLowersTheLevel()
     {
         Play.Game1(level: 3);
+        EngineStandIn.Frames(30);
+        float d = Play.Game.distance;
         EngineStandIn.Trigger(Play.Game.runner, Play.Named("lava(Clone)"));
-        Assert.NotNull(GameObject.Find("endScreen(Clone)"));
+        EngineStandIn.Frames(30);
+        Assert.Single(Object.FindObjectsOfType<DeathUI>());
         Assert.False(Play.Get<Canvas>("Canvas1").enabled);
-        Assert.StartsWith("progression:Complete:game:", GA_Wrapper.Events.Last());
+        Assert.Equal(new[] { "progression:Start:game::", "progression:Complete:game:" + d + ":" }, GA_Wrapper.Events);
+        Assert.Equal(d, Play.Game.distance);
         Assert.Equal(1, PlayerPrefs.GetInt("level"));
     }
 
@@ -254,6 +259,11 @@ public class GameJobTests
         EngineStandIn.Frame();
         Assert.False(Play.Game.up);
         Assert.Equal(Color.clear, Play.Get<SpriteRenderer>("upArrow").material.color);
+        Play.Ground();
+        float d = Play.Game.distance;
+        EngineStandIn.Frame();
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(Play.Game.distance > d);
         var cam = Play.Game;
         EngineStandIn.Hit(Play.Game.runner, Play.Named("wall(Clone)"));
         EngineStandIn.Frame();

@@ -170,7 +170,7 @@ public class RuleTests
         r.transform.position = new Vector3(-1.2f, 0f, 0f);
         EngineStandIn.Frame();
         Assert.Equal(0, PlayerPrefs.GetInt("level"));
-        Assert.False(Play.Runner.death);
+        Assert.True(Play.Runner.death);
 
         Play.Game1();
         r = Play.Game.runner;
