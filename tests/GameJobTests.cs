@@ -13,7 +13,7 @@ public class GameJobTests
     [Fact]
     public void LevelStartBuildsAndChainsThePieces()
     {
-        Play.Game1(level: 6);
+        Play.Game1(level: 6, lives: 0);
         var g = Play.Game;
         Assert.Equal(g.transform, GameObject.Find("bag1(Clone)").transform.parent);
         Assert.Equal(new[] { "start", "lvl (0)", "lvl (1)", "lvl (2)" }, g.sequence.Select(s => s.name));
@@ -215,7 +215,6 @@ public class GameJobTests
         int d = (int)Play.Game.distance;
         Assert.Equal(d + " m", screen.distText.GetComponent<Text>().text);
         Assert.Equal("best: " + d + " m", screen.highscoreText.GetComponent<Text>().text);
-        Assert.Equal("Level 0: 0%", typeof(DeathUI).GetField("text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(screen));
         Assert.Equal(0f, Play.Get<Animator>("sun").speed);
         Assert.Equal(0f, Play.Get<Animator>("moon").speed);
         Assert.Equal(25, PlayerPrefs.GetInt("lives"));

@@ -37,6 +37,8 @@ public class MenuAndPartsJobTests
         Click("link");
         Assert.Equal("https://example.com/more-games", opened.Single());
         Click("ad");
+        EngineStandIn.Frame();
+        Assert.Equal(Scenes.Menu, Scene);
         Click("play");
         EngineStandIn.Frame();
         Assert.Equal(Scenes.Tutorial, Scene);

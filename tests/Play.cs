@@ -18,12 +18,12 @@ static class Play
         EngineStandIn.Load(scene);
     }
 
-    /// <summary>The game scene at a level, past the frames that start it; "tut" 1 keeps the tutorial off.</summary>
+    /// <summary>The game scene at a level, past the frames that start it; "tut" 1 keeps the tutorial off, lives 0 leaves no "lives" key.</summary>
     public static void Game1(int level = 1, int lives = 25, int piece = 0)
     {
         Load(Scenes.Menu);
         PlayerPrefs.SetInt("level", level);
-        PlayerPrefs.SetInt("lives", lives);
+        if (lives > 0) PlayerPrefs.SetInt("lives", lives);
         PlayerPrefs.SetInt("tut", 1);
         EngineStandIn.Load(Scenes.Game);
         // The game's test mode spawns only the piece at that index of game.sequence.

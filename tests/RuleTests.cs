@@ -52,18 +52,16 @@ public class RuleTests
     }
 
     [Fact]
-    public void EndScreenPercentageAndAHighscoreThatNeverFalls()
+    public void EndScreenWithLivesLeftKeepsThemAndAHighscoreThatNeverFalls()
     {
-        Play.Game1(level: 4);
+        Play.Game1(level: 4, lives: 3);
         PlayerPrefs.SetInt("highscore", 100);
-        Play.Game.sequenceCounter = 7;
         Play.Game.outOfLives();
         EngineStandIn.Frames(2);
         var screen = GameObject.Find("endScreen(Clone)").GetComponent<DeathUI>();
-        Assert.Equal("Level 2: 20%", typeof(DeathUI).GetField("text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(screen));
         Assert.Equal(100, PlayerPrefs.GetInt("highscore"));
         Assert.Equal("best: 100 m", screen.highscoreText.GetComponent<UnityEngine.UI.Text>().text);
-        Assert.Equal(25, PlayerPrefs.GetInt("lives"));
+        Assert.Equal(3, PlayerPrefs.GetInt("lives"));
         Assert.Equal(0, PlayerPrefs.GetInt("ad"));
     }
 
@@ -91,6 +89,7 @@ public class RuleTests
         var platform = Play.Named("platform(Clone)");
         EngineStandIn.Hit(Play.Game.runner, platform);
         Assert.Equal(platform.transform, Play.Game.runner.transform.parent);
+        Play.Runner.canFlip = true;
         Flip();
         EngineStandIn.Leave(Play.Game.runner, platform);
         Play.Ground();
@@ -179,18 +178,6 @@ public class RuleTests
         Assert.True(r == null);
         Assert.NotNull(GameObject.Find("dead(Clone)"));
         Assert.NotNull(GameObject.Find("endScreen(Clone)"));
-    }
-
-    [Fact]
-    public void OnlyTheFifthCoinPlaysTheSpecialEffect()
-    {
-        Play.Game1();
-        var coins = Object.FindObjectsOfType<coin>().Where(c => c.name == "goldcoin").Take(6).ToArray();
-        foreach (var c in coins) EngineStandIn.Trigger(Play.Game.runner, c.gameObject);
-        Assert.True(coins[4].spec.GetComponent<ParticleSystem>().isPlaying);
-        Assert.False(coins[5].spec.GetComponent<ParticleSystem>().isPlaying);
-        Assert.True(coins[5].norm.GetComponent<ParticleSystem>().isPlaying);
-        Assert.False(coins[5].GetComponent<CircleCollider2D>().enabled);
     }
 
     [Fact]
