@@ -90,6 +90,7 @@ public static class Scenes
         Add<Canvas>(canvas);
         var title = Label("title", canvas.transform, "flip and run");
         ButtonTo("play", canvas.transform, () => load.sceneSwap2(1));
+        ButtonTo("game", canvas.transform, () => load.sceneSwap(1));
         ButtonTo("tutorial", canvas.transform, () => load.tut(PlayerPrefs.GetInt("tut") == 1));
         ButtonTo("link", canvas.transform, () => load.openLink("https://example.com/more-games"));
         ButtonTo("ad", canvas.transform, changer.ShowDefaultAd);

@@ -39,6 +39,10 @@ public class MenuAndPartsJobTests
         Click("ad");
         EngineStandIn.Frame();
         Assert.Equal(Scenes.Menu, Scene);
+        Click("game");
+        EngineStandIn.Frame();
+        Assert.Equal(Scenes.Game, Scene);
+        EngineStandIn.Load(Scenes.Menu);
         Click("play");
         EngineStandIn.Frame();
         Assert.Equal(Scenes.Tutorial, Scene);

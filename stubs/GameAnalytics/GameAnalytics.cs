@@ -8,7 +8,7 @@ namespace GameAnalyticsSDK
 
     public enum GAErrorSeverity { Error }
 
-    public enum GAResourceFlowType { Source, Sink }
+    public enum GAResourceFlowType { Source }
 
     public static class GameAnalytics
     {

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, DontSave = 52 }
+    public enum HideFlags { DontSave = 52 }
 
     public class Object
     {
@@ -30,8 +30,6 @@ namespace UnityEngine
         public override bool Equals(object other) => other is Object o ? this == o : other is null && destroyed;
 
         public override int GetHashCode() => base.GetHashCode();
-
-        public override string ToString() => name;
 
         public static T Instantiate<T>(T original) where T : Object
             => Copy(original, null, o => o.transform.localPosition = original is GameObject g ? g.transform.position : default);
@@ -82,8 +80,6 @@ namespace UnityEngine
         public bool activeSelf { get; private set; } = true;
         public Transform transform { get; }
         public GameObject gameObject => this;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name, params Type[] components)
         {
@@ -150,8 +146,6 @@ namespace UnityEngine
         public string tag { get => owner.tag; set => owner.tag = value; }
 
         public T GetComponent<T>() => owner.GetComponent<T>();
-
-        public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
     }
 
     public class Behaviour : Component
