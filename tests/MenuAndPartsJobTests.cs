@@ -17,6 +17,14 @@ public class MenuAndPartsJobTests
 
     static int Scene => SceneManager.GetActiveScene().buildIndex;
 
+    /// <summary>Clicks, runs the frame that loads a scene, and checks which scene stands.</summary>
+    static void ClickLeadsTo(string name, int scene)
+    {
+        Click(name);
+        EngineStandIn.Frame();
+        Assert.Equal(scene, Scene);
+    }
+
     [Fact]
     public void FirstStartWritesDefaultsAndNeverOverwrites()
     {
@@ -36,34 +44,20 @@ public class MenuAndPartsJobTests
         EngineStandIn.UrlOpened = opened.Add;
         Click("link");
         Assert.Equal("https://example.com/more-games", opened.Single());
-        Click("ad");
-        EngineStandIn.Frame();
-        Assert.Equal(Scenes.Menu, Scene);
-        Click("game");
-        EngineStandIn.Frame();
-        Assert.Equal(Scenes.Game, Scene);
+        ClickLeadsTo("ad", Scenes.Menu);
+        ClickLeadsTo("game", Scenes.Game);
         EngineStandIn.Load(Scenes.Menu);
-        Click("play");
-        EngineStandIn.Frame();
-        Assert.Equal(Scenes.Tutorial, Scene);
+        ClickLeadsTo("play", Scenes.Tutorial);
         EngineStandIn.Load(Scenes.Menu);
         Click("tutorial");
         Assert.Equal(0, PlayerPrefs.GetInt("tut"));
-        Click("play");
-        EngineStandIn.Frame();
-        Assert.Equal(Scenes.Game, Scene);
-        Click("leave");
-        EngineStandIn.Frame();
+        ClickLeadsTo("play", Scenes.Game);
+        ClickLeadsTo("leave", Scenes.Menu);
         Assert.Equal(-1, PlayerPrefs.GetInt("sc"));
-        Assert.Equal(Scenes.Menu, Scene);
-        Click("scene 1");
-        EngineStandIn.Frame();
-        Assert.Equal(Scenes.Game, Scene);
+        ClickLeadsTo("scene 1", Scenes.Game);
         EngineStandIn.Load(Scenes.Menu);
-        Click("continue");
-        EngineStandIn.Frame();
+        ClickLeadsTo("continue", Scenes.Game);
         Assert.Equal(2, PlayerPrefs.GetInt("lives"));
-        Assert.Equal(Scenes.Game, Scene);
     }
 
     [Fact]
