@@ -79,7 +79,7 @@ public static class Program
     }
 
     /// <summary>The first active object of that name whose collider is on, as the physics would meet it.</summary>
-    static GameObject Collider(string name)
+    public static GameObject Collider(string name)
     {
         foreach (var c in UnityEngine.Object.FindObjectsOfType<Collider2D>())
             if (c.enabled && c.gameObject.name == name) return c.gameObject;

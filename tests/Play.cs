@@ -1,4 +1,3 @@
-using System.Linq;
 using GameAnalyticsSDK.Wrapper;
 using UnityEngine;
 using Xunit;
@@ -36,9 +35,8 @@ static class Play
 
     public static runner Runner => Game.runner.GetComponent<runner>();
 
-    /// <summary>The first active object of that name whose collider is on.</summary>
-    public static GameObject Named(string name)
-        => Object.FindObjectsOfType<Collider2D>().First(c => c.enabled && c.gameObject.name == name).gameObject;
+    /// <summary>The first active object of that name whose collider is on, as the example finds it.</summary>
+    public static GameObject Named(string name) => Program.Collider(name);
 
     public static void Ground() => EngineStandIn.Hit(Game.runner, Named("floor(Clone)"));
 
