@@ -416,9 +416,9 @@ public class game : MonoBehaviour {
 
 	/// <summary>
 	/// Indices start at 1 because sequence[0] is the start/filler piece. After lvllen the end piece
-	/// spawns once, then fillers follow. Segments with difficulty*7 above the level are rerolled,
-	/// e.g. difficulty 2 needs level 14. At least one segment must qualify, or the recursion never
-	/// ends.
+	/// spawns once, then fillers follow. Outside test mode, segments with difficulty*7 above the
+	/// level are rerolled, e.g. difficulty 2 needs level 14. At least one segment must qualify, or
+	/// the recursion never ends.
 	/// </summary>
 	GameObject spawnNext() {
 
@@ -443,7 +443,7 @@ public class game : MonoBehaviour {
             }
             else
             {
-                if (sequence[seq].GetComponent<LevelGen>().difficulty * 7 <= PlayerPrefs.GetInt("level"))
+                if (test || sequence[seq].GetComponent<LevelGen>().difficulty * 7 <= PlayerPrefs.GetInt("level"))
                 {
 
                     temp = Instantiate(sequence[seq]) as GameObject;
@@ -541,8 +541,8 @@ public class game : MonoBehaviour {
 
     IEnumerator powerOut2(GameObject g, Color c, Color b)
     {
-        // Steps by twice the fixed step per frame. A 0.02 step ends after 25 frames.
-        for(float f = 0f; f < 1f; f += Time.fixedUnscaledDeltaTime * 2)
+        // Steps by twice the frame's unscaled time, so the fade takes half a real second.
+        for(float f = 0f; f < 1f; f += Time.unscaledDeltaTime * 2)
         {
             ((Renderer)g.GetComponent<SpriteRenderer>()).material.color = Color.Lerp(c, b, f);
             yield return null;
@@ -552,7 +552,7 @@ public class game : MonoBehaviour {
 
     /// <summary>
     /// Five seconds of unscaled time, so slow motion does not lengthen it. It ends early if isEnd
-    /// is set.
+    /// is set. At its end the time scale goes back to "ts".
     /// </summary>
     IEnumerator powerOut()
     {
@@ -569,6 +569,7 @@ public class game : MonoBehaviour {
 
         runner.GetComponent<runner>().powerup = false;
         poweredup = false;
+        Time.timeScale = PlayerPrefs.GetFloat("ts");
         powerDown();
         gey = false;
 

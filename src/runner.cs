@@ -198,7 +198,7 @@ public partial class runner : MonoBehaviour {
             // the same second get the same names.
             string me = System.DateTime.Now.ToString("HHmmss");
 
-            GameObject slowtimelabel = Instantiate(Resources.Load("SlowTimeContainer")) as GameObject;
+            GameObject slowtimelabel = Resources.Load("SlowTimeContainer") as GameObject;
             GameObject gt = Instantiate(slowtimelabel) as GameObject;
             gt.transform.SetParent(GameObject.Find("Canvas1").transform);
             gt.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -211,14 +211,15 @@ public partial class runner : MonoBehaviour {
             gp.transform.SetParent(GameObject.Find("Canvas1").transform);
             gp.transform.localScale = new Vector3(1f, 1f, 1f);
             gp.name = "slowtimenum" + me;
+            Destroy(text);
             StartCoroutine(textColor(gp));
             manager.powerUp();
         }
     }
 
     /// <summary>
-    /// z counts down from 0.5 by the unscaled fixed step, so slow motion does not stretch the
-    /// animation. Below 0.2 the alpha is z*5, e.g. z=0.1 gives 0.5.
+    /// z counts down from 0.5 by the unscaled frame time, so neither slow motion nor the frame rate
+    /// stretches the animation. Below 0.2 the alpha is z*5, e.g. z=0.1 gives 0.5.
     /// </summary>
     public IEnumerator textColor(GameObject gp)
     {
@@ -236,8 +237,8 @@ public partial class runner : MonoBehaviour {
             }
             gp.transform.position = new Vector2(Mathf.SmoothStep(gp.transform.position.x, endpos.x + 500, 0.1f),Screen.height / 2);
             // z stays within 0..0.5, so ((int)z + 1) is always 1 and the name is "slowtime1".
-            GameObject.Find("slowtime" + ((int)z + 1)).GetComponent<UnityEngine.UI.Image>().color = new Color(255, 255, 255, (float)System.Math.Min(255f, z * 125f));
-            z = z - Time.fixedUnscaledDeltaTime;
+            GameObject.Find("slowtime" + ((int)z + 1)).GetComponent<UnityEngine.UI.Image>().color = new Color(255, 255, 255, (float)System.Math.Min(255f, z * 125f) / 255f);
+            z = z - Time.unscaledDeltaTime;
             // On reaching zero, one more frame is yielded and z is clamped to 0. This ends the
             // loop and lets the cleanup below run.
             if (z <= 0.0f)

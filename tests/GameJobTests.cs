@@ -136,11 +136,14 @@ public class GameJobTests
         Assert.Equal(2, Play.Game.lcc);
         EngineStandIn.Frames(82);
         Assert.True(pickup == null);
+        Assert.Null(GameObject.Find("slowtime1"));
+        Assert.Empty(Object.FindObjectsOfType<TextMesh>());
         Assert.InRange(Play.Game.transform.position.z, -12.1f, -11.9f);
-        Assert.Equal(Color.Lerp(Color.clear, Play.Game.imGey, 0.96f).ToString(), GameObject.Find("grad").GetComponent<SpriteRenderer>().material.color.ToString());
+        Assert.Equal(Color.Lerp(Color.clear, Play.Game.imGey, 29 / 30f).ToString(), GameObject.Find("grad").GetComponent<SpriteRenderer>().material.color.ToString());
         EngineStandIn.Frames(240);
         Assert.False(Play.Game.poweredup);
         Assert.False(Play.Runner.powerup);
+        Assert.Equal(PlayerPrefs.GetFloat("ts"), Time.timeScale, 3);
         EngineStandIn.Frames(150);
         Assert.InRange(Play.Game.transform.position.z, -10f, -9.9f);
         Assert.InRange(GameObject.Find("grad1").GetComponent<SpriteRenderer>().material.color.a, 0f, 0.03f);

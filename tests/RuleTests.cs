@@ -181,13 +181,12 @@ public class RuleTests
     }
 
     [Fact]
-    public void LandingAfterThePowerUpRestoresTheLevelTimeScale()
+    public void LandingDuringThePowerUpRestoresTheLevelTimeScale()
     {
         Play.Game1();
         Play.Game.powerUp();
         Play.Game.powerUp();
         Assert.Equal(0.5f, Play.Game.z2);
-        EngineStandIn.Frames(320);
         Assert.Equal(1.125f, Time.timeScale, 3);
         Play.Ground();
         Assert.Equal(0.925f, Time.timeScale, 3);
