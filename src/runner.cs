@@ -42,12 +42,12 @@ public partial class runner : MonoBehaviour {
 		this.startZoom = GameObject.Find("Main Camera").GetComponent<Camera>().orthographicSize;
 		this.bubble = this.woosh;
 		this.onGround = false;
-		this.vol = base.GetComponent<AudioSource>().volume;
+		this.vol = GetComponent<AudioSource>().volume;
 		this.coincounter = 0;
-		base.GetComponent<AudioSource>().volume = 0f;
+		GetComponent<AudioSource>().volume = 0f;
 		this.xx = this.parts.GetComponent<ParticleSystemRenderer>().trailMaterial;
 		Time.timeScale = 1.2f;
-		GameObject.Find("Main Camera").GetComponent<game>().runner = base.gameObject;
+		GameObject.Find("Main Camera").GetComponent<game>().runner = gameObject;
 		GameObject.Find("Canvas1").GetComponent<uicontrol>().extra = 0f;
 
         // Reparent first, then set the scale. The 0.8 is then local to Background, because
@@ -104,7 +104,7 @@ public partial class runner : MonoBehaviour {
 			}
 		}
 		this.parts.GetComponent<ParticleSystemRenderer>().material.color = new Color(0f, 0f, 0f, 0f);
-		this.parts.GetComponent<ParticleSystemRenderer>().trailMaterial = base.GetComponent<SpriteRenderer>().material;
+		this.parts.GetComponent<ParticleSystemRenderer>().trailMaterial = GetComponent<SpriteRenderer>().material;
 		if (this.powerup)
 		{
 			this.parts.GetComponent<ParticleSystemRenderer>().trailMaterial = this.xx;
@@ -117,9 +117,9 @@ public partial class runner : MonoBehaviour {
 				this.parts.GetComponent<ParticleSystemRenderer>().trailMaterial.color = GameObject.Find("Main Camera").GetComponent<game>().imGey;
 			}
 		}
-		if (base.GetComponent<AudioSource>().volume < this.vol)
+		if (GetComponent<AudioSource>().volume < this.vol)
 		{
-			base.GetComponent<AudioSource>().volume += Time.deltaTime / 5f;
+			GetComponent<AudioSource>().volume += Time.deltaTime / 5f;
 		}
 		if (this.woosher > 0f)
 		{
@@ -139,9 +139,9 @@ public partial class runner : MonoBehaviour {
 		}
 		if (this.death)
 		{
-			base.GetComponent<Animator>().SetInteger("state", 2);
+			GetComponent<Animator>().SetInteger("state", 2);
 			this.counter += Time.deltaTime;
-			base.GetComponent<AudioSource>().loop = false;
+			GetComponent<AudioSource>().loop = false;
 			GameObject.Find("Main Camera").GetComponent<game>().fadeout = true;
 			GameObject.Find("Main Camera").GetComponent<game>().target = null;
 			ParticleSystem.MainModule main = this.parts.GetComponent<ParticleSystem>().main;
@@ -198,16 +198,16 @@ public partial class runner : MonoBehaviour {
             // the same second get the same names.
             string me = System.DateTime.Now.ToString("HHmmss");
 
-            GameObject slowtimelabel = Resources.Load("SlowTimeContainer") as GameObject;
-            GameObject gt = Instantiate(slowtimelabel) as GameObject;
+            GameObject slowtimecontainer = Resources.Load("SlowTimeContainer") as GameObject;
+            GameObject gt = Instantiate(slowtimecontainer);
             gt.transform.SetParent(GameObject.Find("Canvas1").transform);
             gt.transform.localScale = new Vector3(1f, 1f, 1f);
             gt.name = "slow_text_container" + me;
-            ((RectTransform)GameObject.Find("slow_text_container" + me).transform).TransformPoint(new Vector3(((RectTransform)GameObject.Find("slow_text_container" + me).transform).position.x, Screen.height / 2, 0f));
+            GameObject.Find("slow_text_container" + me).transform.TransformPoint(new Vector3(GameObject.Find("slow_text_container" + me).transform.position.x, Screen.height / 2, 0f));
 
             GameObject text = Instantiate(Resources.Load("SlowTimeNumLabel")) as GameObject;
             text.transform.SetParent(GameObject.Find("slow_text_container" + me).transform);
-            GameObject gp = Instantiate(text) as GameObject;
+            GameObject gp = Instantiate(text);
             gp.transform.SetParent(GameObject.Find("Canvas1").transform);
             gp.transform.localScale = new Vector3(1f, 1f, 1f);
             gp.name = "slowtimenum" + me;
@@ -237,7 +237,7 @@ public partial class runner : MonoBehaviour {
             }
             gp.transform.position = new Vector2(Mathf.SmoothStep(gp.transform.position.x, endpos.x + 500, 0.1f),Screen.height / 2);
             // z stays within 0..0.5, so ((int)z + 1) is always 1 and the name is "slowtime1".
-            GameObject.Find("slowtime" + ((int)z + 1)).GetComponent<UnityEngine.UI.Image>().color = new Color(255, 255, 255, (float)System.Math.Min(255f, z * 125f) / 255f);
+            GameObject.Find("slowtime" + ((int)z + 1)).GetComponent<UnityEngine.UI.Image>().color = new Color(255, 255, 255, System.Math.Min(255f, z * 125f) / 255f);
             z = z - Time.unscaledDeltaTime;
             // On reaching zero, one more frame is yielded and z is clamped to 0. This ends the
             // loop and lets the cleanup below run.
@@ -284,25 +284,23 @@ public partial class runner : MonoBehaviour {
     /// parent the runner so it rides along, and they block flipping until it leaves.
     /// </summary>
     void OnCollisionEnter2D(Collision2D col) {
-		Collision2D coll = col;
 		if (!this.death)
 		{
-			if (coll.gameObject.layer.Equals(8))
+			if (col.gameObject.layer.Equals(8))
 			{
 				this.onPlat = true;
 			}
 			this.onGround = true;
-			base.GetComponent<Animator>().SetInteger("state", this.state);
+			GetComponent<Animator>().SetInteger("state", this.state);
 			this.canFlip = true;
-			if (coll.gameObject.layer.Equals(8))
+			if (col.gameObject.layer.Equals(8))
 			{
 				this.canFlip = false;
 			}
-			base.GetComponent<AudioSource>().loop = true;
+			GetComponent<AudioSource>().loop = true;
 			Time.timeScale = PlayerPrefs.GetFloat("ts");
 		}
 
-        Collider2D c = col.collider; 
         if (col.gameObject.tag == "Player") { 
             onGround = true;
 			if(killed){
@@ -354,17 +352,16 @@ public partial class runner : MonoBehaviour {
     /// platform unparents the runner and re-enables flipping.
     /// </summary>
     public void OnCollisionExit2D (Collision2D col) { 
-		Collision2D coll = col;
 		if (!this.death)
 		{
-			if (coll.gameObject.layer.Equals(8))
+			if (col.gameObject.layer.Equals(8))
 			{
 				this.onPlat = false;
 			}
 			this.onGround = false;
-			base.GetComponent<Animator>().SetInteger("state", 1);
+			GetComponent<Animator>().SetInteger("state", 1);
 			this.canFlip = false;
-			base.GetComponent<AudioSource>().loop = false;
+			GetComponent<AudioSource>().loop = false;
 		}
 
         if (jumping == false && col.gameObject.tag=="Player") {

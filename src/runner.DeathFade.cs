@@ -41,37 +41,35 @@ public partial class runner : MonoBehaviour
 		if (!this.death)
 		{
 			this.onGround = true;
-			base.GetComponent<Animator>().SetInteger("state", this.state);
+			GetComponent<Animator>().SetInteger("state", this.state);
 			this.canFlip = true;
 			if (coll.gameObject.layer.Equals(8))
 			{
 				this.canFlip = false;
 			}
-			base.GetComponent<AudioSource>().loop = true;
-			if (!base.GetComponent<AudioSource>().isPlaying)
+			GetComponent<AudioSource>().loop = true;
+			if (!GetComponent<AudioSource>().isPlaying)
 			{
-				base.GetComponent<AudioSource>().Play();
+				GetComponent<AudioSource>().Play();
 			}
 		}
 	}
 
 	public void onDeath()
 	{
-		Vector2 vector = base.gameObject.transform.position;
-		bool flag = GameObject.Find("Main Camera").GetComponent<game>().up;
 		GameObject.Find("Main Camera").GetComponent<game>().isEnd = true;
-		base.StartCoroutine(this.Fade());
+		StartCoroutine(this.Fade());
 	}
 
 	private IEnumerator Fade()
 	{
-		Material mat = base.GetComponent<Renderer>().material;
+		Material mat = GetComponent<Renderer>().material;
 		for (float i = mat.color.a; i >= 0f; i -= Time.unscaledDeltaTime / 2f)
 		{
 			Color cc = mat.color;
 			cc.a = i;
 			mat.color = cc;
-			base.GetComponent<Renderer>().material = mat;
+			GetComponent<Renderer>().material = mat;
 			yield return null;
 		}
 		GameObject main = GameObject.Find("Main Camera");
@@ -86,7 +84,7 @@ public partial class runner : MonoBehaviour
 			GameObject.Find("Main Camera").GetComponent<game>().speed = GameObject.Find("Main Camera").GetComponent<game>().speedholder;
 			main.GetComponent<game>().afterFade();
 			main.GetComponent<game>().target = GameObject.Find("Main Camera").GetComponent<game>().runner.transform.Find("cameracenter");
-			UnityEngine.Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 		yield return null;
 	}
