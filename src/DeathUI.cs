@@ -27,7 +27,7 @@ public class DeathUI : MonoBehaviour {
             // 2, e.g. sc 7 and mbds 10 give 35%.
             int sc = GameObject.Find("Main Camera").GetComponent<game>().sequenceCounter - 3;
             int mbds = GameObject.Find("Main Camera").GetComponent<game>().mbds;
-            float percComplete = ((float)sc / ((float) mbds * 2) ) * 100;
+            float percComplete = ((float)sc / (mbds * 2) ) * 100;
             text = "Level " + PlayerPrefs.GetInt("level").ToString() + ": " + Mathf.Floor(percComplete).ToString() + "%";
             int pDist = (int) Mathf.Floor(GameObject.Find("Main Camera").GetComponent<game>().distance);
             distText.GetComponent<Text>().text = pDist.ToString() + " m";

@@ -38,12 +38,12 @@ public class deathwall : MonoBehaviour {
             if (wall && up)
             {
                 obj.y += coll.gameObject.transform.GetComponent<Renderer>().bounds.size.y;
-                coll.gameObject.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(-100, 0), (Vector2)obj);
+                coll.gameObject.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(-100, 0), obj);
             }
             if (wall && !up)
             {
                 obj.y -= coll.gameObject.transform.GetComponent<Renderer>().bounds.size.y;
-                coll.gameObject.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(-100, 0), (Vector2)obj);
+                coll.gameObject.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(-100, 0), obj);
             }
             // Floor deaths knock the player against gravity's direction.
             if (!wall && gr)
@@ -76,12 +76,6 @@ public class deathwall : MonoBehaviour {
             coll.gameObject.GetComponent<runner>().death = true;
             coll.gameObject.GetComponent<runner>().onDeath();
 
-            Vector2 obj = coll.gameObject.transform.position;
-            bool gr = false;
-            if (coll.gameObject.GetComponent<Rigidbody2D>().gravityScale == 1)
-            {
-                gr = true;
-            }
             coll.gameObject.GetComponent<runner>().parts.GetComponent<ParticleSystem>().enableEmission = false;
         }
     }

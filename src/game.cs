@@ -146,15 +146,15 @@ public class game : MonoBehaviour {
         // the saved value.
         temp.x = transform.position.x - PlayerPrefs.GetFloat("cd");
         GameObject.Find("distance object").transform.position = temp;
-        init = Instantiate(sequence[0]) as GameObject;
+        init = Instantiate(sequence[0]);
         init.tag = "seq";
         lcc = 0;
 
         gd1 = GameObject.Find("grad");
         gd2 = GameObject.Find("grad1");
 
-        ((Renderer)gd1.GetComponent<SpriteRenderer>()).material.color = Color.clear;
-        ((Renderer)gd2.GetComponent<SpriteRenderer>()).material.color = Color.clear;
+        gd1.GetComponent<SpriteRenderer>().material.color = Color.clear;
+        gd2.GetComponent<SpriteRenderer>().material.color = Color.clear;
 
 
         startPos.x-=init.GetComponent<Sequence>().offset;
@@ -189,7 +189,7 @@ public class game : MonoBehaviour {
     /// </summary>
     public void afterFade()
     {
-        GameObject temp = Instantiate(runnerPrefab) as GameObject;
+        GameObject temp = Instantiate(runnerPrefab);
         temp.GetComponent<runner>().woosh = runner.GetComponent<runner>().woosh;
         temp.GetComponent<runner>().canvas = runner.GetComponent<runner>().canvas;
 		temp.GetComponent<runner>().bubble = runner.GetComponent<runner>().bubble;
@@ -228,7 +228,7 @@ public class game : MonoBehaviour {
             distance = transform.position.x - GameObject.Find("distance object").transform.position.x;
         }
 		if(Input.GetKeyDown("p") && test) {
-			GameObject temp=Instantiate(coin) as GameObject;
+			GameObject temp=Instantiate(coin);
 			temp.transform.position = runner.transform.position;
 			temp.transform.parent=GameObject.Find("lvl ("+(testSelection-1)+")(Clone)").transform;
 			temp.transform.localScale = new Vector3(0.00505427f,0.004955548f,0f);
@@ -392,12 +392,12 @@ public class game : MonoBehaviour {
 			runner.transform.Translate (new Vector3 (0, translate, 0));
             color1 = Color.white;
             color1.a = 0.6f;
-            ((Renderer)runner.GetComponent<SpriteRenderer>()).material.color = color1;
+            runner.GetComponent<SpriteRenderer>().material.color = color1;
 		} else {
 			runner.transform.Translate (new Vector3(0, -translate,0));
             color2 = Color.black;
             color2.a = 0.8f;
-            ((Renderer)runner.GetComponent<SpriteRenderer>()).material.color = color2;
+            runner.GetComponent<SpriteRenderer>().material.color = color2;
         }
 
         Vector3 temp = runner.transform.localScale;
@@ -409,7 +409,7 @@ public class game : MonoBehaviour {
 		runner.transform.localScale = temp;
         if (!poweredup)
         {
-            (runner.GetComponent<runner>().parts.GetComponent<ParticleSystemRenderer>()).material = ((Renderer)runner.GetComponent<SpriteRenderer>()).material;
+            runner.GetComponent<runner>().parts.GetComponent<ParticleSystemRenderer>().material = runner.GetComponent<SpriteRenderer>().material;
         }
         up = !up;
 	}
@@ -434,19 +434,19 @@ public class game : MonoBehaviour {
             }
             if (sequenceCounter >= lvllen && !flagup)
             {
-                temp = Instantiate(end) as GameObject;
+                temp = Instantiate(end);
                 flagup = true;
             }
             else if (sequenceCounter >= lvllen)
             {
-                temp = Instantiate(sequence[0]) as GameObject;
+                temp = Instantiate(sequence[0]);
             }
             else
             {
                 if (test || sequence[seq].GetComponent<LevelGen>().difficulty * 7 <= PlayerPrefs.GetInt("level"))
                 {
 
-                    temp = Instantiate(sequence[seq]) as GameObject;
+                    temp = Instantiate(sequence[seq]);
                 }
                 else
                 {
@@ -459,11 +459,11 @@ public class game : MonoBehaviour {
         {
             if (sequenceCounter <= 1)
             {
-                temp = Instantiate(tutBlock) as GameObject;
+                temp = Instantiate(tutBlock);
             }
             else
             {
-                temp = Instantiate(end) as GameObject;
+                temp = Instantiate(end);
             }
         }
 		temp.tag = "seq";
@@ -493,8 +493,7 @@ public class game : MonoBehaviour {
 
     GameObject getNextSequence(int sel)
     {
-        int seq = sel;
-        GameObject temp = Instantiate(sequence[seq]) as GameObject;
+        GameObject temp = Instantiate(sequence[sel]);
         temp.tag = "seq";
         last = temp;
         return temp;
@@ -509,8 +508,8 @@ public class game : MonoBehaviour {
             // Base "ts" plus 0.2, e.g. 1.0 becomes 1.2.
             Time.timeScale = PlayerPrefs.GetFloat("ts") + 0.2f;
             z2 = 0;
-            StartCoroutine(powerOut2(gd1, Color.clear, imGey));
-            StartCoroutine(powerOut2(gd2, Color.clear, imGey));
+            StartCoroutine(fadeGradient(gd1, Color.clear, imGey));
+            StartCoroutine(fadeGradient(gd2, Color.clear, imGey));
         }
         else
         {
@@ -518,8 +517,8 @@ public class game : MonoBehaviour {
             // gd1's current colour.
             z2 = 0.5f;
             gey = true;
-            StartCoroutine(powerOut2(gd1, ((Renderer)gd1.GetComponent<SpriteRenderer>()).material.color, imGey2));
-            StartCoroutine(powerOut2(gd2, ((Renderer)gd1.GetComponent<SpriteRenderer>()).material.color, imGey2));
+            StartCoroutine(fadeGradient(gd1, gd1.GetComponent<SpriteRenderer>().material.color, imGey2));
+            StartCoroutine(fadeGradient(gd2, gd1.GetComponent<SpriteRenderer>().material.color, imGey2));
         }
         poweredup = true;
         StartCoroutine(dragOutCamera());
@@ -534,17 +533,17 @@ public class game : MonoBehaviour {
         // powerOut clears poweredup before calling this, so the gradients fade out.
         if (!poweredup)
         {
-            StartCoroutine(powerOut2(gd1, ((Renderer)gd1.GetComponent<SpriteRenderer>()).material.color, Color.clear));
-            StartCoroutine(powerOut2(gd2, ((Renderer)gd1.GetComponent<SpriteRenderer>()).material.color, Color.clear));
+            StartCoroutine(fadeGradient(gd1, gd1.GetComponent<SpriteRenderer>().material.color, Color.clear));
+            StartCoroutine(fadeGradient(gd2, gd1.GetComponent<SpriteRenderer>().material.color, Color.clear));
         }
     }
 
-    IEnumerator powerOut2(GameObject g, Color c, Color b)
+    IEnumerator fadeGradient(GameObject g, Color from, Color to)
     {
         // Steps by twice the frame's unscaled time, so the fade takes half a real second.
         for(float f = 0f; f < 1f; f += Time.unscaledDeltaTime * 2)
         {
-            ((Renderer)g.GetComponent<SpriteRenderer>()).material.color = Color.Lerp(c, b, f);
+            g.GetComponent<SpriteRenderer>().material.color = Color.Lerp(from, to, f);
             yield return null;
         }
         yield return null;
@@ -556,7 +555,6 @@ public class game : MonoBehaviour {
     /// </summary>
     IEnumerator powerOut()
     {
-        bool oltrick = poweredup;
 
         for (float f = 0f; f < 5f; f += Time.unscaledDeltaTime)
         {

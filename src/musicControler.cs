@@ -10,7 +10,7 @@ public class musicControler : MonoBehaviour
     void Start()
     {
     // Seconds per beat: 120 bpm gives 0.5. A bpm of 0 makes this infinite, so no beat ever fires.
-    spb = 1/((float)bpm/60f);
+    spb = 1/(bpm/60f);
     tim = 0f;
     timr=0f;
     if(PlayerPrefs.GetInt("music")==1){

@@ -66,8 +66,8 @@ public class tutorial : MonoBehaviour {
         // After two presses the arrows are hidden by clearing their material colour.
         if (pressCounter==2)
         {
-            ((Renderer)upArrow.GetComponent<SpriteRenderer>()).material.color = Color.clear;
-            ((Renderer)downArrow.GetComponent<SpriteRenderer>()).material.color = Color.clear;
+            upArrow.GetComponent<SpriteRenderer>().material.color = Color.clear;
+            downArrow.GetComponent<SpriteRenderer>().material.color = Color.clear;
         }
     }
 }
