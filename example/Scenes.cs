@@ -26,10 +26,10 @@ public static class Scenes
         EngineStandIn.AddScene(Menu, "menu", BuildMenu);
         EngineStandIn.AddScene(Game, "game", () => BuildGame(false));
         EngineStandIn.AddScene(Tutorial, "tutorial", () => BuildGame(true));
-        var container = new GameObject("SlowTimeContainer", typeof(RectTransform));
+        var container = new GameObject("SlowTimeContainer");
         Add<Image>(Make("slowtime1", container.transform));
         EngineStandIn.AddResource("SlowTimeContainer", container);
-        var label = new GameObject("SlowTimeNumLabel", typeof(RectTransform));
+        var label = new GameObject("SlowTimeNumLabel");
         Add<TextMesh>(label);
         EngineStandIn.AddResource("SlowTimeNumLabel", label);
     }
@@ -54,7 +54,7 @@ public static class Scenes
 
     static Text Label(string name, Transform parent, string text = "")
     {
-        var t = Add<Text>(new GameObject(name, typeof(RectTransform)));
+        var t = Add<Text>(new GameObject(name));
         t.transform.SetParent(parent, false);
         t.text = text;
         return t;
@@ -62,7 +62,7 @@ public static class Scenes
 
     static Button ButtonTo(string name, Transform parent, Action click)
     {
-        var b = Add<Button>(new GameObject(name, typeof(RectTransform)));
+        var b = Add<Button>(new GameObject(name));
         b.transform.SetParent(parent, false);
         Label(name + " label", b.transform, name);
         if (click != null) b.onClick.AddListener(() => click());
@@ -167,12 +167,12 @@ public static class Scenes
         ui.dist = Label("distance", canvas1.transform);
         ui.lvl = Label("level", canvas1.transform);
         ui.lvl2 = Label("next level", canvas1.transform);
-        ui.gauge = Add<Image>(new GameObject("gauge", typeof(RectTransform)));
+        ui.gauge = Add<Image>(new GameObject("gauge"));
         ui.gauge.transform.SetParent(canvas1.transform, false);
         ui.offset = 0.1f;
         Label("lvlcomplete", canvas1.transform, "level complete").enabled = false;
         ButtonTo("leave", canvas1.transform, ui.leave);
-        var overlay = Add<Image>(new GameObject("overlay", typeof(RectTransform)));
+        var overlay = Add<Image>(new GameObject("overlay"));
         overlay.transform.SetParent(canvas1.transform, false);
         overlay.color = Color.clear;
         Add<ImageFade>(overlay.gameObject);

@@ -84,12 +84,12 @@ namespace UnityEngine
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
-            transform = Array.IndexOf(components, typeof(RectTransform)) >= 0 ? new RectTransform() : new Transform();
+            transform = new Transform();
             transform.gameObject = this;
             this.components.Add(transform);
             EngineStandIn.objects.Add(this);
             foreach (var t in components)
-                if (t != typeof(RectTransform)) AddComponent(t);
+                AddComponent(t);
         }
 
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);

@@ -47,6 +47,4 @@ namespace UnityEngine
         static Vector3 Divide(Vector3 a, Vector3 b)
             => new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
     }
-
-    public class RectTransform : Transform { }
 }
