@@ -81,15 +81,13 @@ namespace UnityEngine
         public Transform transform { get; }
         public GameObject gameObject => this;
 
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name)
         {
             this.name = name;
             transform = new Transform();
             transform.gameObject = this;
-            this.components.Add(transform);
+            components.Add(transform);
             EngineStandIn.objects.Add(this);
-            foreach (var t in components)
-                AddComponent(t);
         }
 
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
